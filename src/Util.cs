@@ -226,3 +226,71 @@ public class FreqBool
 		iState=(iState+1)%nStates;
 	}
 }
+
+public static class Util
+{
+	/// <summary>
+	/// World box of g and its active children: their collider boxes with useCollider, else their
+	/// renderer boxes. With none of them it is an empty box at g's position.
+	/// </summary>
+	public static Bounds getWorldBounds(this GameObject g, bool useCollider=false)
+	{
+		Bounds b=new Bounds(g.transform.position,Vector3.zero);
+		bool first=true;
+		
+		if (useCollider)
+		{
+			foreach (Collider c in g.GetComponentsInChildren<Collider>())
+			{
+				if (first) b=c.bounds; else b.Encapsulate(c.bounds);
+				first=false;
+			}
+		}
+		else
+		{
+			foreach (Renderer r in g.GetComponentsInChildren<Renderer>())
+			{
+				if (first) b=r.bounds; else b.Encapsulate(r.bounds);
+				first=false;
+			}
+		}
+		return b;
+	}
+	
+	/// <summary>
+	/// The same measured on a prefab, which is not in the scene; atPrefabPos keeps the box where
+	/// the prefab stands (and so where a fresh copy stands), else it is taken as if at the origin.
+	/// </summary>
+	public static Bounds getWorldBoundsPrefab(GameObject pref, bool useCollider=false, bool atPrefabPos=false)
+	{
+		Bounds b=getWorldBounds(pref,useCollider);
+		
+		if (!atPrefabPos)
+		{
+			b.center-=pref.transform.position;
+		}
+		return b;
+	}
+	
+	public static void setLocalOrigin(this Transform t)
+	{
+		t.localPosition=Vector3.zero;
+		t.localRotation=Quaternion.identity;
+	}
+	
+	/// <summary>
+	/// Turns t toward facing dir at wsp degrees per second; true once within tol degrees.
+	/// </summary>
+	public static bool Turn3D(this Transform t, Vector3 dir, float wsp, float tol)
+	{
+		Quaternion q=Quaternion.LookRotation(dir);
+		t.rotation=Quaternion.RotateTowards(t.rotation,q,wsp*Time.deltaTime);
+		return Quaternion.Angle(t.rotation,q)<=tol;
+	}
+	
+	public static Color SetAlpha(this Color c, float a)
+	{
+		c.a=a;
+		return c;
+	}
+}

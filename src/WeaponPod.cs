@@ -6,7 +6,7 @@ public class WeaponPod : MonoBehaviour
 	public enum Mode
 	{
 		Auto,
-		Single,
+		Manual,
 	}
 	public Mode mode;
 	public Transform trigger;

@@ -57,6 +57,7 @@ public class Manager : MonoBehaviour {
 	/// Throws if the type has no entry or i is outside its list.
 	/// </summary>
 	public GameObject getProjPref(ProjectileType type, int i) { return dictProj[type][i]; }
+	public GameObject getProjPref(ProjectileType type) { return getProjPref(type, 0); }
 
 	# region Mono
 	void Start () {
