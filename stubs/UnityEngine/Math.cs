@@ -232,7 +232,7 @@ namespace UnityEngine
 			return d > 0.999999f ? 0 : Mathf.Acos(d) * 2 * Mathf.Rad2Deg;
 		}
 
-		Quaternion Normalized ()
+		internal Quaternion Normalized ()
 		{
 			float m = Mathf.Sqrt(x * x + y * y + z * z + w * w);
 			return m < 1e-8f ? identity : new Quaternion(x / m, y / m, z / m, w / m);

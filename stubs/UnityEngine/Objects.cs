@@ -213,7 +213,10 @@ namespace UnityEngine
 		internal List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
-		public Quaternion localRotation { get { return lr; } set { lr = value; } }
+		/// <summary>
+		/// Kept normalised; an invalid (zero) rotation becomes the identity.
+		/// </summary>
+		public Quaternion localRotation { get { return lr; } set { lr = value.Normalized(); } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 
 		public Matrix4x4 localToWorldMatrix
@@ -234,7 +237,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return par == null ? lr : par.rotation * lr; }
-			set { lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
+			set { localRotation = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
 
