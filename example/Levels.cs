@@ -187,7 +187,10 @@ public static class Levels
 		pp.Add(Proj(Manager.ProjectileType.Bullet, Shot<Bullet>("EnemyBullet", new Vector3(0.8f, 0.8f, 2), false), Shot<Bullet>("PlayerBullet", new Vector3(0.6f, 0.6f, 3), true)));
 		pp.Add(Proj(Manager.ProjectileType.Bomb, Shot<Bomb>("Bomb", Vector3.one * 1.5f, false)));
 		pp.Add(Proj(Manager.ProjectileType.Rocket, Shot<Rocket>("Rocket", new Vector3(1, 1, 3), true)));
-		pp.Add(Proj(Manager.ProjectileType.PlayerMissile, Shot<Missile>("PlayerMissile", new Vector3(1, 1, 4), true)));
+		GameObject missile = Shot<Missile>("PlayerMissile", new Vector3(1, 1, 4), true);
+		missile.GetComponent<Missile>().rotLerp = 8;
+		missile.GetComponent<Missile>().damage = 20;
+		pp.Add(Proj(Manager.ProjectileType.PlayerMissile, missile));
 		GameObject laser = new GameObject("PlayerLaser");
 		laser.AddComponent<LineRenderer>().useWorldSpace = false;
 		laser.renderer.sharedMaterial = new Material(Shader.Find("Laser"));
@@ -418,14 +421,20 @@ public static class Levels
 	}
 
 	/// <summary>
-	/// A shot: the player's ones reach across every depth slot.
+	/// A shot. The player's ones reach across every depth slot, so their root keeps scale 1 (as
+	/// ElongateCollider needs) and the cube is a child.
 	/// </summary>
 	static GameObject Shot<T> (string name, Vector3 scale, bool player) where T : Component
 	{
-		GameObject g = Cube(name, null, scale, player ? "Proj" : "EnemyProj", player ? PlayerProj : EnemyProj);
+		GameObject g = Cube(name, null, player ? Vector3.one : scale, player ? "Proj" : "EnemyProj", player ? PlayerProj : EnemyProj);
 		Projectile p = g.AddComponent<T>() as Projectile;
 		if (p != null) p.hitPoint = g.transform;
-		if (player) g.AddComponent<ElongateCollider>();
+		if (player) {
+			Object.DestroyImmediate(g.renderer);
+			((BoxCollider)g.collider).size = scale;
+			Cube("mesh", g, scale);
+			g.AddComponent<ElongateCollider>();
+		}
 		return Host.Prefab(g);
 	}
 
