@@ -31,7 +31,7 @@ public class Missile : Projectile
 		float dt = Time.deltaTime;
 		// With timeScale 0.5, dt doubles, so the missile keeps its real-time speed during slow
 		// motion.
-		if (compensateTimeScale) { dt = dt / Time.timeScale; }
+		if (compensateTimeScale && Time.timeScale != 0) { dt = dt / Time.timeScale; }
 		if (started)
 		{
 			Vector3 p = PlayArea.instance.WorldToPlayArea(transform.position);

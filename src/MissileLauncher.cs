@@ -50,9 +50,9 @@ public class MissileLauncher : MonoBehaviour
 	{
 		float dt=Time.deltaTime;
 		
-		// Dividing by timeScale keeps the opening speed in real time during slow motion; a
-		// timeScale of zero would divide by zero.
-		if (compensateTimeScale)
+		// Dividing by timeScale keeps the opening speed in real time during slow motion; it is
+		// skipped at zero to avoid dividing by zero.
+		if (compensateTimeScale&&Time.timeScale!=0)
 			dt/=Time.timeScale;
 		//create missile if not yet
 		if (mis==null)
