@@ -9,6 +9,8 @@ public class ParticleDisableAfter : MonoBehaviour {
 		t0 = Time.time;
 	}
 	void OnEnable() {
+		// Each enable from the pool lasts dt again.
+		t0 = Time.time;
 		// pe is null before Start, so the very first enable emits nothing. Later enables from the
 		// pool emit one particle.
 		if (pe == null) return;
