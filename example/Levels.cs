@@ -234,7 +234,7 @@ public static class Levels
 		fb.rateMul = 0.5f;
 		Gen<FishGen>(egm, fish, fb);
 
-		Saucer saucer = MakeEnemy<Saucer>("Saucer", new Vector3(6, 3, 6), 2, 2);
+		Saucer saucer = MakeEnemy<Saucer>("Saucer", new Vector3(6, 3, 6), 2, 1);
 		saucer.pod = Go("pod", saucer.gameObject).AddComponent<BombWP>();
 		saucer.deformMF = saucer.GetComponent<MeshFilter>();
 		Mesh dented = new Mesh { name = "SaucerDented", vertices = saucer.deformMF.sharedMesh.vertices, triangles = saucer.deformMF.sharedMesh.triangles };
@@ -246,8 +246,9 @@ public static class Levels
 		sb.nob = new Range(1, 3);
 		Gen<SaucerGen>(egm, saucer, sb);
 
-		BigHover big = MakeEnemy<BigHover>("BigHover", new Vector3(10, 6, 10), 10, 5);
+		BigHover big = MakeEnemy<BigHover>("BigHover", new Vector3(10, 6, 10), 10, 3);
 		big.pod = Go("pod", big.gameObject).AddComponent<WideBombWP>();
+		big.pod.transform.localRotation = Quaternion.LookRotation(-Vector3.up, Vector3.forward);
 		big.radius = new AnimationCurve(new Keyframe(0, 0.2f), new Keyframe(3, 0.3f), new Keyframe(6, 0.2f));
 		big.deathExp = EnemyAbs.DeathExp.Large;
 		big.nDeathExp = 3;
@@ -256,8 +257,9 @@ public static class Levels
 		for (int i = 0; i < 3; i++) Go("site" + i, sites, new Vector3(i - 1, 0, 0));
 		Gen<BigHoverGen>(egm, big, Bout<BigHoverBout>("BigHoverBout", 20));
 
-		SmallHover small = MakeEnemy<SmallHover>("SmallHover", new Vector3(5, 3, 5), 3, 3);
+		SmallHover small = MakeEnemy<SmallHover>("SmallHover", new Vector3(5, 3, 5), 3, 2);
 		small.pod = Go("pod", small.gameObject).AddComponent<BulletWP>();
+		small.pod.transform.localRotation = Quaternion.LookRotation(-Vector3.right);
 		small.radius = new AnimationCurve(new Keyframe(0, 0.15f), new Keyframe(2, 0.25f), new Keyframe(4, 0.15f));
 		Gen<SmallHoverGen>(egm, small, Bout<SmallHoverBout>("SmallHoverBout", 15));
 
@@ -297,7 +299,7 @@ public static class Levels
 		reg.debug = false;
 		FreqEG feg = Go("FreqEG", null).AddComponent<FreqEG>();
 		feg.dt = Flat(1);
-		feg.dtMul = 8;
+		feg.dtMul = 6;
 		feg.genRange = new Range(4, 8);
 
 		LaserHover lh = Cube("LaserHover", null, new Vector3(8, 4, 8)).AddComponent<LaserHover>();
