@@ -208,9 +208,10 @@ public static class Levels
 		man.expHugePref = Effect("ExpHuge", 6, 2);
 		man.expHugePref.AddComponent<FixShaderQueue>();
 		man.sparksPref = Effect("Sparks", 1, 0.5f);
-		man.laserStrikePref = Effect("LaserStrike", 1, 0.5f);
-		man.laserStrikePref.AddComponent<EffectSettings>();
-		Go("Impact", man.laserStrikePref).AddComponent<OnStartSendCollision>();
+		man.laserStrikePref = Effect("LaserStrike", 1, 0.5f, g => {
+			g.AddComponent<EffectSettings>();
+			Go("Impact", g).AddComponent<OnStartSendCollision>();
+		});
 		#endregion
 
 		#region collectables
@@ -440,11 +441,12 @@ public static class Levels
 		return Host.Prefab(g);
 	}
 
-	static GameObject Effect (string name, float size, float dt)
+	static GameObject Effect (string name, float size, float dt, System.Action<GameObject> more = null)
 	{
 		GameObject g = Cube(name, null, Vector3.one * size);
 		g.AddComponent<ParticleDisableAfter>().dt = dt;
 		Go("particles", g).AddComponent<ParticleEmitter>();
+		if (more != null) more(g);
 		return Host.Prefab(g);
 	}
 
@@ -473,7 +475,6 @@ public static class Levels
 		e.health = health;
 		e.diffStd = diff;
 		e.gameObject.AddComponent<DieCollect>();
-		Host.Prefab(e.gameObject);
 		return e;
 	}
 
@@ -488,7 +489,7 @@ public static class Levels
 	static void Gen<T> (EnemyGenManager egm, EnemyAbs pref, Bout bout) where T : EnemyGen
 	{
 		T g = Go(typeof(T).Name, egm.gameObject).AddComponent<T>();
-		g.pref = pref.gameObject;
+		g.pref = Host.Prefab(pref.gameObject);
 		g.boutPrefs.Add(bout.gameObject);
 		egm.gen.Add(g);
 	}
