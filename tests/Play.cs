@@ -12,6 +12,9 @@ public abstract class Play
 {
 	static Play ()
 	{
+		string home = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "spaceshooter-tests");
+		System.IO.Directory.CreateDirectory(home);
+		System.Environment.SetEnvironmentVariable("HOME", home);
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Levels.Register();
 	}
