@@ -214,7 +214,7 @@ namespace UnityEngine
 			if (t.IsArray) return !element && t.GetArrayRank() == 1 && Serialized(t.GetElementType(), true);
 			if (t.IsGenericType) return !element && t.GetGenericTypeDefinition() == typeof(List<>) && Serialized(t.GetGenericArguments()[0], true);
 			if (t.IsValueType && t.Namespace == "UnityEngine") return true;
-			return t.IsSerializable && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t);
+			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t);
 		}
 
 		/// <summary>
@@ -225,7 +225,7 @@ namespace UnityEngine
 		{
 			for (Type t = src.GetType(); t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
 					&& Serialized(f.FieldType, false))
 						f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map));
 		}
