@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class RuleTests
+public class RuleTests : Play
 {
 	[Fact]
 	public void DictWithListThrowsOnMissingKeys ()
@@ -37,8 +37,7 @@ public class RuleTests
 	[Fact]
 	public void FreqBoolFiresOnceEachRandomInterval ()
 	{
-		Host.AddLevel("empty", () => {});
-		Host.Start("empty");
+		Start("Start");
 		FreqBool f = new FreqBool(1, 0.2f, 3);
 		Assert.Equal(0, f.iState);
 		int fired = 0, frames = 0;
