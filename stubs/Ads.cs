@@ -68,7 +68,5 @@ public static class AppLovin
 	{
 		shown = 0;
 		preloaded = true;
-		GoogleMobileAds.Api.InterstitialAd.shown = 0;
-		GooglePlayGames.PlayGamesPlatform.Reset();
 	}
 }

@@ -618,7 +618,8 @@ namespace UnityEngine
 		public static void AddLevel (string name, Action build) { Engine.levels.Add(new KeyValuePair<string, Action>(name, build)); }
 
 		/// <summary>
-		/// Starts afresh at the named level: no objects, time 0, the seed, input and screen reset.
+		/// Starts afresh at the named level: no objects, time 0, the seed, input, screen and the
+		/// ad and sign-in stand-ins reset.
 		/// </summary>
 		public static void Start (string level)
 		{
@@ -632,6 +633,8 @@ namespace UnityEngine
 			Engine.frame = 0;
 			Engine.pendingOp = null;
 			AppLovin.Reset();
+			GoogleMobileAds.Api.InterstitialAd.shown = 0;
+			GooglePlayGames.PlayGamesPlatform.Reset();
 			Engine.Load(Engine.levels.FindIndex(l => l.Key == level));
 		}
 

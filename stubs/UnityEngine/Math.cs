@@ -179,16 +179,16 @@ namespace UnityEngine
 		{
 			get
 			{
-				float sx = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
-				float ex = Mathf.Asin(sx), ey, ez;
-				if (Mathf.Abs(sx) < 0.99999f) {
-					ey = Mathf.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-					ez = Mathf.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+				double qx = x, qy = y, qz = z, qw = w, sx = Math.Max(-1, Math.Min(1, 2 * (qw * qx - qy * qz)));
+				double ex = Math.Asin(sx), ey, ez;
+				if (Math.Abs(sx) < 0.999999) {
+					ey = Math.Atan2(2 * (qw * qy + qx * qz), 1 - 2 * (qx * qx + qy * qy));
+					ez = Math.Atan2(2 * (qw * qz + qx * qy), 1 - 2 * (qx * qx + qz * qz));
 				} else {
-					ey = Mathf.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+					ey = Math.Atan2(-2 * (qx * qz - qw * qy), 1 - 2 * (qy * qy + qz * qz));
 					ez = 0;
 				}
-				return new Vector3(Norm(ex * Mathf.Rad2Deg), Norm(ey * Mathf.Rad2Deg), Norm(ez * Mathf.Rad2Deg));
+				return new Vector3(Norm((float)(ex * 180 / Math.PI)), Norm((float)(ey * 180 / Math.PI)), Norm((float)(ez * 180 / Math.PI)));
 			}
 		}
 		static float Norm (float a) { a = Mathf.Repeat(a, 360); return a >= 359.9999f ? 0 : a; }
