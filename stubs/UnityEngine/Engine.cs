@@ -289,15 +289,18 @@ namespace UnityEngine
 				o.destroyed = true;
 		}
 
+		/// <summary>
+		/// Out of the lists first: a destroyed object equals every other destroyed one.
+		/// </summary>
 		static void Forget (GameObject g)
 		{
+			scene.Remove(g);
+			assets.Remove(g);
 			g.destroyed = true;
 			foreach (Component c in g.components) {
 				c.destroyed = true;
 				if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
 			}
-			scene.Remove(g);
-			assets.Remove(g);
 		}
 		#endregion
 
