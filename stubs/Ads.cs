@@ -21,10 +21,9 @@ namespace GoogleMobileAds.Api
 		/// </summary>
 		public static int shown;
 
-		public readonly string adUnitId;
 		bool loaded;
 
-		public InterstitialAd (string adUnitId) { this.adUnitId = adUnitId; }
+		public InterstitialAd (string adUnitId) {}
 
 		public void LoadAd (AdRequest request) { loaded = true; }
 		public bool IsLoaded () { return loaded; }

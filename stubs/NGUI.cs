@@ -59,13 +59,11 @@ public class UITweener : IgnoreTimeScale
 	public float duration = 1;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-	public bool forward { get; private set; }
 
 	float t0;
 
 	public void Play (bool forward)
 	{
-		this.forward = forward;
 		t0 = Time.realtimeSinceStartup;
 		enabled = true;
 	}

@@ -277,12 +277,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public int oneShots;
 
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = clip != null; }
-		public void Stop () { isPlaying = false; }
-		public void PlayOneShot (AudioClip c, float volume) { oneShots++; }
+		public void Play () {}
+		public void Stop () {}
+		public void PlayOneShot (AudioClip c, float volume) {}
 	}
 
 	public class AudioListener : Behaviour {}

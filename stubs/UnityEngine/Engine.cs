@@ -548,7 +548,6 @@ namespace UnityEngine
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
 		public static void IgnoreLayerCollision (int a, int b, bool ignoreIt = true) { ignore[a, b] = ignore[b, a] = ignoreIt; }
-		public static bool GetIgnoreLayerCollision (int a, int b) { return ignore[a, b]; }
 
 		static List<Collider> Colliders ()
 		{

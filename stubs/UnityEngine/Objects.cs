@@ -278,7 +278,6 @@ namespace UnityEngine
 			par = null;
 		}
 
-		public Transform root { get { return par == null ? this : par.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children[i]; }
 		public Transform FindChild (string name) { return children.Find(c => c.name == name); }
