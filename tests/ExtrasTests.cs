@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;

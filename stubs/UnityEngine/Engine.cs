@@ -170,7 +170,7 @@ namespace UnityEngine
 			GameObject src = oc != null ? oc.gameObject : (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CloneTree(src, null, map);
-			foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
+			foreach (KeyValuePair<object, object> p in map)
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
 			root.name = src.name + " (Clone)";
 			root.transform.position = place ? pos : src.transform.position;
