@@ -138,9 +138,11 @@ public class BackBone : MonoBehaviour {
         paused = p;
         if (paused) {
             mainMenu.SetActive(false);
-            Time.timeScale = 0f;
             bg_sound.Stop();
+            // Hiding the HUD disables a running TargetLock, whose OnDisable sets timeScale to 1,
+            // so the clock stops after it.
             hud.SetActive(false);
+            Time.timeScale = 0f;
             pauseMenu.SetActive(true);
             foreach(Camera i in cam)
             {
@@ -149,13 +151,14 @@ public class BackBone : MonoBehaviour {
         } else {
             Time.timeScale = 1.0f;
             bg_sound.Play();
-            hud.SetActive(true);
             pauseMenu.SetActive(false);
             mainMenu.SetActive(false);
             foreach (Camera i in cam)
             {
                 i.enabled = true;
             }
+            // After the cameras: a TargetLock shown again reads Camera.main in its OnEnable.
+            hud.SetActive(true);
         }
     }
     public void Fly()

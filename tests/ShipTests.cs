@@ -201,6 +201,19 @@ public class ShipTests : Play
 	}
 
 	[Fact]
+	public void PauseDuringTargetingStopsTheClockAndContinueLocksAgain ()
+	{
+		Fly();
+		GameObject e = Saucer(new Vector3(60, 20, 0));
+		Run("press Fire2", "frames 1", "key Escape", "frames 1");
+		Assert.Equal("0", Get("scale"));
+		Run("send BackBone Continue", "seconds 1.1");
+		Assert.Equal(e.GetComponent<EnemyAbs>(), Ship.secWp.targetLock.curTargetLocked);
+		Assert.Equal("2", Get("missiles"));
+		Assert.Equal(0, Host.exceptions);
+	}
+
+	[Fact]
 	public void ATapOnAnEnemyLocksItAndAMissClearsTheLock ()
 	{
 		Fly();
