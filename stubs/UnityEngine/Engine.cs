@@ -111,7 +111,7 @@ namespace UnityEngine
 					if (on) { Wake(c); continue; }
 					Behaviour b = c as Behaviour;
 					if (b != null) Notify(b, false);
-					if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
+					StopCoroutines(c);
 				}
 		}
 		#endregion
@@ -145,9 +145,9 @@ namespace UnityEngine
 			if (w != null) c.until = Time.time + w.seconds;
 		}
 
-		internal static void StopCoroutines (MonoBehaviour mb)
+		internal static void StopCoroutines (Component owner)
 		{
-			foreach (Coroutine c in coroutines) if (c.owner == (object)mb) c.done = true;
+			foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true;
 		}
 
 		static void StepCoroutines ()
@@ -175,12 +175,7 @@ namespace UnityEngine
 			root.name = src.name + " (Clone)";
 			root.transform.position = place ? pos : src.transform.position;
 			root.transform.rotation = place ? rot : src.transform.rotation;
-			if (root.activeInHierarchy) {
-				List<GameObject> tree = new List<GameObject>();
-				Tree(root, tree, false);
-				foreach (GameObject g in tree)
-					foreach (Component c in g.components.ToArray()) Wake(c);
-			}
+			if (root.activeInHierarchy) ActiveChanged(root, true);
 			return oc != null ? (Object)map[oc] : root;
 		}
 
@@ -282,7 +277,7 @@ namespace UnityEngine
 				foreach (GameObject d in tree) Forget(d);
 			} else if (c != null) {
 				if (c is Behaviour && c.go.activeInHierarchy) Notify((Behaviour)c, false);
-				if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
+				StopCoroutines(c);
 				c.go.components.Remove(c);
 				c.destroyed = true;
 			} else
@@ -299,7 +294,7 @@ namespace UnityEngine
 			g.destroyed = true;
 			foreach (Component c in g.components) {
 				c.destroyed = true;
-				if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
+				StopCoroutines(c);
 			}
 		}
 		#endregion

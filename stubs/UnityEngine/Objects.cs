@@ -313,7 +313,7 @@ namespace UnityEngine
 		IEnumerator InvokeAfter (string method, float time)
 		{
 			yield return new WaitForSeconds(time);
-			Engine.Invoke(this, method, null, false);
+			Engine.Call(this, method);
 		}
 	}
 
