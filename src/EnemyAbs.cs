@@ -77,6 +77,9 @@ public class EnemyAbs : MonoBehaviour {
 
 	int deformId;
 	public virtual void Hit (HitInfo hi) {
+		// An enemy already dying (its death explosions still running) takes no more hits.
+		if (health <= 0)
+			return;
 		health -= hi.damage;
 		// Enemies whose starting health is exactly 1 die from any positive hit.
 		if (originalHealth == 1)

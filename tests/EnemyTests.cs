@@ -168,6 +168,7 @@ public class EnemyTests : Play
 
 		BigHover b = Spawn(Enemy<BigHover>(), Vector3.zero).GetComponent<BigHover>();
 		b.SendMessage("Hit", new HitInfo(100));
+		b.SendMessage("Hit", new HitInfo(100));
 		Assert.Single(Active(Manager.instance.expLargePref));
 		Run("seconds 0.7");
 		Assert.Equal(3, Active(Manager.instance.expLargePref).Count);
