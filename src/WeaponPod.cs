@@ -24,12 +24,10 @@ public class WeaponPod : MonoBehaviour
 
 	void OnDisable ()
 	{
-		// Only Auto pods are stopped on disable, so a looped sound or beam does not outlive the
-		// pod.
-		if (mode == Mode.Auto) {
-			if (firing) {
-				FireEnd ();
-			}
+		// A pod that is firing is stopped on disable, so a looped sound or beam does not outlive
+		// the pod.
+		if (firing) {
+			FireEnd ();
 		}
 	}
 

@@ -69,6 +69,9 @@ public class ShipTests : Play
 		Assert.Equal("Laser:1", Get("shots"));
 		Run("send Ship FireRel", "frames 1");
 		Assert.Equal("", Get("shots"));
+		Run("send Ship FirePress", "seconds 6");
+		Assert.Equal("Default", Get("weapon"));
+		Assert.DoesNotContain("Laser", Get("shots"));
 	}
 
 	[Fact]
