@@ -99,7 +99,7 @@ public static class Levels
 		tda.tween.duration = 0.5f;
 		tda.tween.enabled = false;
 		UILabel wpTimeLabel = Label<UILabel>("wpTimeLabel", wpTime);
-		GameObject wpStar = Go("wpStar", hud, new Vector3(560, 300, 0));
+		GameObject wpStar = Go("wpStar", wpTime, new Vector3(60, 0, 0));
 
 		UITouchPad pad = Go("TouchPad", hud, new Vector3(-490, -210, 0)).AddComponent<UITouchPad>();
 		pad.gameObject.AddComponent<BoxCollider>().size = new Vector3(200, 200, 1);

@@ -112,6 +112,7 @@ public class ShipTests : Play
 		Run("seconds 3.1");
 		Assert.Equal("Default", Get("weapon"));
 		Assert.False(Ship.wpDtLabel.transform.parent.gameObject.activeSelf);
+		Assert.False(Ship.wpStarTransform.GetChild(0).gameObject.activeInHierarchy);
 	}
 
 	[Fact]
