@@ -42,7 +42,9 @@ public class CollectableManager : MonoBehaviour {
 	public GameObject AddStar(Vector3 p) {
 		GameObject pref = starPref[Random.Range(0, starPref.Length)];
 		GameObject g = DepthSpawner.instance.Instantiate(pref, p, pref.transform.rotation, true);
-		g.transform.parent = transform;
+		// A full pool gives no star.
+		if (g != null)
+			g.transform.parent = transform;
 		
 		return g;
 	}
@@ -65,6 +67,9 @@ public class CollectableManager : MonoBehaviour {
 			for (int j = 0; j < n; ++j) {
 				
 				GameObject g = DepthSpawner.instance.Instantiate(c.gameObject, true);
+				// A full pool gives no more coins of this type.
+				if (g == null)
+					break;
 				g.transform.position = pg.transform.position;
 			
 				// randomize vector within an angle opening

@@ -210,6 +210,9 @@ public class EnemyTests : Play
 		Run("seconds 6");
 		Assert.Equal("0", Get("collect"));
 		Assert.Equal(value, Bb.coins);
+
+		CollectableManager.instance.AddCollectables(1000, g);
+		Assert.Equal(50, Active(CollectableManager.instance.pref[1].gameObject).Count);
 	}
 
 	[Fact]
