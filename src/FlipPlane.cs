@@ -49,10 +49,8 @@ public class FlipPlane : EnemyAbs {
 
 		transform.rotation = Quaternion.LookRotation(Vector3.right, Vector3.up);
 		t0 = Time.time;
+		approach = true;
 	}
-	/// <summary>
-	/// Not reset in OnEnable, so a reused plane does not replay the approach.
-	/// </summary>
 	bool approach = true;
 	public override void Update () {
 		base.Update ();
