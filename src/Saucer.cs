@@ -19,7 +19,7 @@ public class Saucer : EnemyAbs {
 	private Vector3 dir;
 	private Vector3 nor;
 	private float t0; // starting time
-	private float bombX; // x-value where next bomb is going to be shot
+	private float bombX; // part of the path (0 at the right edge, 1 at the left) where the next bomb is shot
 	private Vector3 p0; // starting pos
 	private int inob; // initial number of bombs
 
@@ -64,7 +64,7 @@ public class Saucer : EnemyAbs {
 		if (inob > 0)
 			bombX = Random.Range(x, x + (1f - x) / inob);
 		else
-			bombX = -1000; // put the next bomb outside the screen
+			bombX = 1000; // put the next bomb outside the screen
 
 		inob--;
 	}
@@ -94,13 +94,13 @@ public class Saucer : EnemyAbs {
 		
 		p += (dir * yFactor + nor * xFactor) * Time.deltaTime;
 
-		// update bomb
-		if (p.x < bombX)
+		// update bomb; the saucer flies left, so 1 - p.x is the part of the path behind it
+		if (1 - p.x > bombX)
 		{
 			// rotate towards player
 			pod.transform.rotation = Quaternion.LookRotation(UtilMath.SetZ(PlayerShip.instance.transform.position - pod.transform.position, 0));
 			pod.Fire();
-			NextBomb(p.x);
+			NextBomb(1 - p.x);
 		}
 
 		transform.position = PlayArea.instance.PlayAreaToWorld(p);

@@ -104,23 +104,46 @@ public class EnemyTests : Play
 		Fly();
 		Ship.invisible_on = true;
 		EnemyGen gen = EnemyGenManager.instance.gen.Find(g => g.pref.GetComponent(kind) != null);
-		Wave(gen);
-		Run("frames 2");
-		List<GameObject> live = Active(gen.pref);
-		Assert.NotEmpty(live);
-		Vector3 p0 = live[0].transform.position;
-		HashSet<string> shots = new HashSet<string>();
-		for (int i = 0; i < 8; i++) {
-			Run("seconds 0.5");
-			foreach (string s in Get("shots").Split(',')) shots.Add(s.Split(':')[0]);
+		// The second round reuses the first one's pooled copies.
+		for (int round = 0; round < 2; round++) {
+			DepthSpawner.instance.dictPref[gen.pref.name].ilg = 0;
+			Wave(gen);
+			Run("frames 3");
+			List<GameObject> live = Active(gen.pref);
+			Assert.NotEmpty(live);
+			Vector3 p0 = live[0].transform.position;
+			HashSet<string> shots = new HashSet<string>();
+			for (int i = 0; i < 8; i++) {
+				Run("seconds 0.5");
+				foreach (string s in Get("shots").Split(',')) shots.Add(s.Split(':')[0]);
+			}
+			Assert.NotEqual(p0, live[0].transform.position);
+			shots.Remove("");
+			Assert.Equal(shot == "" ? new string[0] : new[] { shot }, shots);
+			Run("seconds " + leave);
+			Assert.Empty(Active(gen.pref));
+			Assert.Equal(DepthSpawner.instance.transform, live[0].transform.parent);
 		}
-		Assert.NotEqual(p0, live[0].transform.position);
-		shots.Remove("");
-		Assert.Equal(shot == "" ? new string[0] : new[] { shot }, shots);
-		Run("seconds " + leave);
-		Assert.Empty(Active(gen.pref));
-		Assert.Equal(DepthSpawner.instance.transform, live[0].transform.parent);
 		Assert.Equal(0, Host.exceptions);
+	}
+
+	[Fact]
+	public void SaucerSpreadsItsBombsAlongItsPath ()
+	{
+		Fly();
+		Ship.invisible_on = true;
+		GameObject g = DepthSpawner.instance.Instantiate(Enemy<Saucer>(), false);
+		g.GetComponent<Saucer>().nob = new Range(3, 3);
+		g.SetActive(true);
+		List<int> fired = new List<int>();
+		for (int i = 0, n = 0; g.activeSelf; i++) {
+			Run("frames 1");
+			int m = Active(Manager.instance.getProjPref(Manager.ProjectileType.Bomb, 0)).Count;
+			if (m > n) fired.Add(i);
+			n = m;
+		}
+		Assert.Equal(3, fired.Count);
+		Assert.True(fired[1] - fired[0] > 10 && fired[2] - fired[1] > 10);
 	}
 
 	[Fact]
