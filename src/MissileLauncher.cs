@@ -29,8 +29,8 @@ public class MissileLauncher : MonoBehaviour
 	private bool fireDelay;
 	private bool fired;
 	
-	// Use this for initialization
-	void Start () 
+	// Use this for initialization; Awake runs before the first OnEnable, which uses q0
+	void Awake () 
 	{
 		q0=transform.rotation;
 	}
@@ -42,7 +42,16 @@ public class MissileLauncher : MonoBehaviour
 		fireDelay=fired=false;
 		transform.rotation=q0;
 		
-		mis=null;
+		// An unfired missile still held from a launch that was cut short is used again.
+		if (mis!=null&&mis.transform.parent!=transform)
+			mis=null;
+	}
+	
+	void OnDisable()
+	{
+		// Turned off before it fired: the launch is reported as failed, as a missile's miss is.
+		if (fireDelay&&hitCallBack!=null)
+			hitCallBack.SendMessage("HitFailed");
 	}
 	
 	// Update is called once per frame

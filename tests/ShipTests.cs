@@ -202,6 +202,19 @@ public class ShipTests : Play
 		Assert.False(ml.gameObject.activeSelf);
 		Assert.Equal("1", Get("scale"));
 		Assert.Equal("2", Get("points"));
+
+		GameObject f = Saucer(new Vector3(60, 20, 0));
+		Run("press Fire2", "frames 1", "seconds 1.1");
+		Missile held = ml.GetComponentInChildren<Missile>();
+		Saucer(Ship.transform.position);
+		Run("seconds 3");
+		Assert.Equal("2", Get("lives"));
+		Assert.Equal("1", Get("scale"));
+		Run("press Fire2", "frames 1");
+		Assert.Equal("0.4", Get("scale"));
+		Run("seconds 1.1", "seconds 3");
+		Assert.Equal(f.transform, held.target);
+		Assert.False(f.activeSelf);
 	}
 
 	[Fact]
