@@ -110,7 +110,8 @@ public static class Levels
 		UISwipeItem pulseItem = Go("pulseItem", swipe.gameObject).AddComponent<UISwipeItem>();
 		UISwipeItem missileItem = Go("missileItem", swipe.gameObject).AddComponent<UISwipeItem>();
 
-		TargetLock tl = Cube("TargetLock", hud, new Vector3(40, 40, 1)).AddComponent<TargetLock>();
+		TargetLock tl = Go("TargetLock", hud).AddComponent<TargetLock>();
+		Cube("reticle", tl.gameObject, new Vector3(40, 40, 1));
 		tl.targetLockSlider = Label<UISlider>("targetLockSlider", hud);
 		tl.targetLockBG = Label<UIButtonMessage>("TargetLockBG", hud);
 		tl.targetLockBG.target = tl.gameObject;

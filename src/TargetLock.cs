@@ -86,12 +86,14 @@ public class TargetLock : MonoBehaviour {
 		transform.position = UtilMath.SetZ(
 			uicam.camera.ScreenToWorldPoint(tlBounds[ie].center), transform.position.z);
 		
-		Vector3 sp = transform.localScale;
+		// tltBounds is the reticle's size at scale one, so the scale is the size ratio.
+		Vector3 sp = Vector3.one;
 		Vector3 ss = new Vector3(
 			tlBounds[ie].size.x/tltBounds.size.x,
 			tlBounds[ie].size.y/tltBounds.size.y,
 			tlBounds[ie].size.z/tltBounds.size.z);
 		sp.Scale(ss);
+		transform.localScale = sp;
 		
 		curTargetLocked = tlEa[ie];
 	}
@@ -113,6 +115,9 @@ public class TargetLock : MonoBehaviour {
 			tlEa.RemoveAt(i);
 			tlBounds.RemoveAt(i);
 		}
+		// A lock on an enemy that is gone is cleared, as a miss clears it.
+		if (e == curTargetLocked)
+			curTargetLocked = null;
 	}
 	void OnEnable () {
 		// uicam is set in Start, so an enable before Start skips all setup.
@@ -126,11 +131,13 @@ public class TargetLock : MonoBehaviour {
 		// Global callback target for enemies, cleared in OnDisable.
 		EnemyAbs.genCallBack = gameObject;
 
+		// The reticle is measured at scale one, through the UI camera that shows it.
+		transform.localScale = Vector3.one;
 		Bounds b = Util.getWorldBounds(gameObject);
 		tltBounds = new Bounds(
-			Camera.main.WorldToScreenPoint(b.center),
-			Camera.main.WorldToScreenPoint(b.max)
-				- Camera.main.WorldToScreenPoint(b.min));
+			uicam.camera.WorldToScreenPoint(b.center),
+			uicam.camera.WorldToScreenPoint(b.max)
+				- uicam.camera.WorldToScreenPoint(b.min));
 		curTargetLocked = null;
 		if (tlEa.Count > 0) {
 			// A random initial lock, so one exists even if the player never taps.

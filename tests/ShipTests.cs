@@ -238,7 +238,13 @@ public class ShipTests : Play
 		Run("press Fire2", "frames 1");
 		Vector3 p = Camera.main.WorldToScreenPoint(b.transform.position);
 		Run(string.Format("touch {0} {1}", p.x, p.y), "send TargetLockBG OnClick");
-		Assert.Equal(b.GetComponent<EnemyAbs>(), Ship.secWp.targetLock.curTargetLocked);
+		TargetLock tl = Ship.secWp.targetLock;
+		Assert.Equal(b.GetComponent<EnemyAbs>(), tl.curTargetLocked);
+		Camera ui = tl.GetComponentInParent<UICamera>().camera;
+		Bounds rb = Util.getWorldBounds(tl.gameObject), eb = Util.getWorldBounds(b);
+		Vector3 rs = ui.WorldToScreenPoint(rb.max) - ui.WorldToScreenPoint(rb.min), es = Camera.main.WorldToScreenPoint(eb.max) - Camera.main.WorldToScreenPoint(eb.min);
+		Assert.Equal(es.x, rs.x, 1);
+		Assert.Equal(es.y, rs.y, 1);
 		Run("touch 5 5", "send TargetLockBG OnClick");
 		Assert.Null(Ship.secWp.targetLock.curTargetLocked);
 		Run("seconds 1.1");
