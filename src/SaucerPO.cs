@@ -48,7 +48,7 @@ public class SaucerPO : EnemyAbs {
 		Vector3 p = PlayArea.instance.WorldToPlayArea(transform.position);
 		
 		float v = Vector3.Dot(p - p0, dir);
-		// phase is added to the cosine argument, which is in radians. SaucerPOBout sets it to ±90
+		// phase is added to the cosine argument, which is in radians. SaucerPOBout sets it to ±π/2
 		// for its two rows.
 		float xT = Mathf.Cos(v * omega + phase);
 		

@@ -34,7 +34,7 @@ public class SaucerPOBout : Bout {
 				saucer.speed = speed;
 				saucer.amp = amp;
 				saucer.freq = freq;
-				saucer.phase = 90 * (j*2-1);
+				saucer.phase = Mathf.PI / 2 * (j*2-1);
 				
 				g.SetActive(true);
 			}

@@ -147,6 +147,20 @@ public class EnemyTests : Play
 	}
 
 	[Fact]
+	public void SaucerFormationRowsSwingInOppositePhase ()
+	{
+		Fly();
+		EnemyGen gen = Gen<SaucerPO>();
+		Wave(gen);
+		Run("frames 3");
+		Transform a = gen.bout[0].transform.GetChild(0), b = gen.bout[0].transform.GetChild(((SaucerPOBout)gen.bout[0]).n);
+		float ya = a.position.y, yb = b.position.y;
+		Run("seconds 0.3");
+		Assert.NotEqual(ya, a.position.y);
+		Assert.Equal(ya - a.position.y, b.position.y - yb, 2);
+	}
+
+	[Fact]
 	public void LaserHoverTurnsFiresItsBeamAndShields ()
 	{
 		Fly();
