@@ -58,6 +58,9 @@ public class DeformDamage : MonoBehaviour {
 			bakMesh.RecalculateBounds();
 			bakMesh.RecalculateNormals();
 			DeformMeshes[im].sharedMesh = bakMesh;
+			// The copy it replaces belonged to this filter alone; a shared asset stays.
+			if (mesh.name.Contains("Instance"))
+				Destroy(mesh);
 			// Taken after the copy, so maxDeform here limits movement within this call, measured
 			// from the shape before the hit.
 			Vector3[] originalMesh = bakMesh.vertices;

@@ -188,7 +188,10 @@ public class ExtrasTests : Play
 		Assert.Equal("Cube Instance", mf.sharedMesh.name);
 		Assert.Equal(2, (mf.transform.TransformPoint(v1[0]) - end).magnitude, 2);
 		Assert.Equal(v0[7], v1[7]);
+		Mesh m1 = mf.sharedMesh;
 		dd.DeformMesh(end, Vector3.up * 50);
+		Run("frames 1");
+		Assert.True(m1 == null);
 		Assert.Equal(dd.maxDeform, (mf.transform.TransformPoint(mf.sharedMesh.vertices[0]) - mf.transform.TransformPoint(v1[0])).magnitude, 2);
 		Assert.Equal("Cube Instance", mf.sharedMesh.name);
 
