@@ -10,6 +10,8 @@ public class Laser : Projectile
 	
 	void Start()
 	{
+		// OnEnable may have run this already; the material is copied once.
+		if (lr != null) return;
 		lr = GetComponent<LineRenderer>();
 		// Copy the material so the per-frame texture offset changes only this laser, not every
 		// renderer sharing the asset.

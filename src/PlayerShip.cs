@@ -328,8 +328,9 @@ public class PlayerShip : MonoBehaviour
 		if (!retainPO)
 		{
 			// Must run before canControl is set false, since the setter ignores changes without
-			// control.
+			// control. The time left goes with the weapon.
 			curWpType=WeaponType.Default;
+			wpDt=0;
 		}
 		canControl=false;
 		
