@@ -87,13 +87,11 @@ public class TargetLock : MonoBehaviour {
 			uicam.camera.ScreenToWorldPoint(tlBounds[ie].center), transform.position.z);
 		
 		// tltBounds is the reticle's size at scale one, so the scale is the size ratio.
-		Vector3 sp = Vector3.one;
 		Vector3 ss = new Vector3(
 			tlBounds[ie].size.x/tltBounds.size.x,
 			tlBounds[ie].size.y/tltBounds.size.y,
 			tlBounds[ie].size.z/tltBounds.size.z);
-		sp.Scale(ss);
-		transform.localScale = sp;
+		transform.localScale = ss;
 		
 		curTargetLocked = tlEa[ie];
 	}

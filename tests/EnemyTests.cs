@@ -135,10 +135,11 @@ public class EnemyTests : Play
 		GameObject g = DepthSpawner.instance.Instantiate(Enemy<Saucer>(), false);
 		g.GetComponent<Saucer>().nob = new Range(3, 3);
 		g.SetActive(true);
+		GameObject bomb = Manager.instance.getProjPref(Manager.ProjectileType.Bomb, 0);
 		List<int> fired = new List<int>();
 		for (int i = 0, n = 0; g.activeSelf; i++) {
 			Run("frames 1");
-			int m = Active(Manager.instance.getProjPref(Manager.ProjectileType.Bomb, 0)).Count;
+			int m = Active(bomb).Count;
 			if (m > n) fired.Add(i);
 			n = m;
 		}
