@@ -73,7 +73,7 @@ public class CollectableManager : MonoBehaviour {
 				g.transform.position = pg.transform.position;
 			
 				// randomize vector within an angle opening
-				float deg = n > 1 ? -(collVertAng/2) + (float)j/(float)(n-1) * collVertAng : 0;
+				float deg = n > 1 ? -(collVertAng/2) + (float)j/(n-1) * collVertAng : 0;
 			
 				Vector3 dir = Quaternion.AngleAxis(deg, -Vector3.forward) * Vector3.up;
 				Collectable cg = g.GetComponent<Collectable>();

@@ -90,7 +90,7 @@ public class EnemyAbs : MonoBehaviour {
 			// Points awarded equal the enemy's starting health.
 			BackBone.instance.points += originalHealth;
 			if (nDeathExp == 1) {
-				var o = DepthSpawner.instance.Instantiate(deathPref, transform.position, Quaternion.identity);
+				DepthSpawner.instance.Instantiate(deathPref, transform.position, Quaternion.identity);
 				SendMessage("Dead", SendMessageOptions.DontRequireReceiver);
 
 				DepthSpawner.instance.Disable(this.gameObject);
@@ -122,7 +122,7 @@ public class EnemyAbs : MonoBehaviour {
 		Transform par = transform.FindChild("DeathExpSites");
 		for (int i=0; i<nDeathExp; i++) {
 			Transform t = par.GetChild(i);
-			var o = DepthSpawner.instance.Instantiate(deathPref, t.position, Quaternion.identity);
+			DepthSpawner.instance.Instantiate(deathPref, t.position, Quaternion.identity);
 			if (dt > 0)
 				yield return new WaitForSeconds(dt);
 		}

@@ -21,7 +21,6 @@ public class Fish : EnemyAbs {
 
 	public override void OnEnable () {
 		base.OnEnable();
-		float dy = 0.2f;
 		transform.position = PlayArea.instance.getPointOnEdge(PlayArea.EdgeDir.Right, Random.Range(-0.8f, 0.8f), size.x).SetZ(transform.position.z);
 		dir = -Vector3.right;
 		// Meander heading is the leftward direction turned by up to 45° either way.
@@ -36,8 +35,6 @@ public class Fish : EnemyAbs {
 
 	public override void Update () {
 		base.Update();
-		float dt = Time.time - t0;
-		Vector3 prePos = transform.position;
 		Vector3 p = PlayArea.instance.WorldToPlayArea(transform.position);
 		p = p + dir * speed * Time.deltaTime;
 		if (p.x < meanderX) {

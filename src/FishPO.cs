@@ -30,10 +30,7 @@ public class FishPO : EnemyAbs {
 	override public void Update () {
 		base.Update();
 
-		float t = Time.time - t0;
-
 		// update position
-		Vector3 oldpos = transform.position;
 		Vector3 p = PlayArea.instance.WorldToPlayArea(transform.position);
 		p += dir * speed * Time.deltaTime;
 

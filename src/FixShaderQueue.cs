@@ -7,7 +7,7 @@ public class FixShaderQueue : MonoBehaviour {
         if (GetComponent<Renderer>()!= null)
             GetComponent<Renderer>().sharedMaterial.renderQueue += AddQueue;
         else
-            Invoke("SetProjectorQueue", 0.1f); ;
+            Invoke("SetProjectorQueue", 0.1f);
 
     }
     void SetProjectorQueue ()

@@ -76,8 +76,6 @@ public class Saucer : EnemyAbs {
 
 		base.Update();
 
-		float t = Time.time - t0;
-		
 		// update position
 		Vector3 oldpos = transform.position;
 		Vector3 p = PlayArea.instance.WorldToPlayArea(transform.position);

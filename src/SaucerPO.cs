@@ -41,8 +41,6 @@ public class SaucerPO : EnemyAbs {
 		
 		base.Update();
 		
-		float t = Time.time - t0;
-		
 		// update position
 		Vector3 oldpos = transform.position;
 		Vector3 p = PlayArea.instance.WorldToPlayArea(transform.position);

@@ -88,11 +88,11 @@ public class Tiler : MonoBehaviour {
 			// get a wider range.
 			Plane p = new Plane(-Vector3.forward, new Vector3(0,0,l.z));
 			float dist;
-			Ray r = cam.ScreenPointToRay(new Vector3(0, (int)Screen.height/2, 0));
+			Ray r = cam.ScreenPointToRay(new Vector3(0, Screen.height/2, 0));
 			p.Raycast(r, out dist);
 			float left = r.GetPoint(dist).x;
 
-			r = cam.ScreenPointToRay(new Vector3((int)Screen.width, (int)Screen.height/2, 0));
+			r = cam.ScreenPointToRay(new Vector3(Screen.width, Screen.height/2, 0));
 			p.Raycast(r, out dist);
 			float right = r.GetPoint(dist).x;
 

@@ -13,7 +13,6 @@ public static class UtilMath
     {
         // Random.value spans 0..1, so the step spans -walkSpeed..walkSpeed; 0.75 with speed 2 adds
         // 1.
-        float value = initial + (Random.value * 2 - 1) * walkSpeed ;
-        return value ;
+        return initial + (Random.value * 2 - 1) * walkSpeed ;
     }
 }
