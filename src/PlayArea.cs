@@ -32,10 +32,10 @@ public class PlayArea : MonoBehaviour {
 	void Start() {
 		_instance = this;
 		cam = Camera.main;
-		Update1();
+		UpdateSize();
 	}
 
-	void Update1() {
+	void UpdateSize() {
 		// Recomputed only when the screen size changes. size.z is fixed at 1.
 		if (Screen.width != w || Screen.height != h) {
 			w = Screen.width;
