@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 17-22: waves, enemy kinds, damage, coins, pools and scenery.
+/// Waves, enemy kinds, damage, coins, pools and scenery.
 /// </summary>
 public class EnemyTests : Play
 {

@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 23-26: purchase effects, sound, leaderboard and ads, and the small parts.
+/// Purchase effects, sound, leaderboard and ads, and the small parts.
 /// </summary>
 public class ExtrasTests : Play
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-9: splash, start screen, menus, pause, HUD, game over, records and stats.
+/// Splash, start screen, menus, pause, HUD, game over, records and stats.
 /// </summary>
 public class FlowTests : Play
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10-16: flying, primary weapons, stars, getting hit, pulse, missile, swipe.
+/// Flying, primary weapons, stars, getting hit, pulse, missile, swipe.
 /// </summary>
 public class ShipTests : Play
 {
