@@ -10,11 +10,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class EnemyTests : Play
 {
-	static EnemyGen Gen<T> () where T : EnemyAbs
-	{
-		return EnemyGenManager.instance.gen.Find(g => g.pref.GetComponent<T>() != null);
-	}
-
 	/// <summary>
 	/// Schedules the generator's bout prefab from now on, as RandomEG and FreqEG do.
 	/// </summary>

@@ -64,8 +64,9 @@ public abstract class Play
 	{
 		return DepthSpawner.instance.Instantiate(pref, pos, Quaternion.identity);
 	}
-	protected static GameObject Enemy<T> () where T : EnemyAbs
+	protected static EnemyGen Gen<T> () where T : EnemyAbs
 	{
-		return EnemyGenManager.instance.gen.Find(g => g.pref.GetComponent<T>() != null).pref;
+		return EnemyGenManager.instance.gen.Find(g => g.pref.GetComponent<T>() != null);
 	}
+	protected static GameObject Enemy<T> () where T : EnemyAbs { return Gen<T>().pref; }
 }

@@ -92,7 +92,7 @@ public class ShipTests : Play
 	public void FormationStarGivesAWeaponUntilItsTimeRunsOut ()
 	{
 		Fly();
-		EnemyGenManager.instance.gen.Find(g => g is FishPOGen).AddNewBout(new Range(Time.time, Time.time + 10));
+		Gen<FishPO>().AddNewBout(new Range(Time.time, Time.time + 10));
 		Run("frames 2");
 		foreach (FishPO f in Object.FindObjectsOfType(typeof(FishPO))) f.SendMessage("Hit", new HitInfo(1));
 		Star star = (Star)Object.FindObjectOfType(typeof(Star));
