@@ -121,10 +121,8 @@ public class FlowTests : Play
 	[Fact]
 	public void LosingEveryLifeEndsTheGameAndRestartReloads ()
 	{
-		PlayerPrefs.DeleteAll();
+		Fly(true);
 		PlayerPrefs.SetFloat("Most_coins", 50);
-		Host.Start("Game_screen");
-		Run("frames 2", "send BackBone Fly", "frames 2");
 		Bb.points = 40;
 		Bb.coins = 12;
 		GameObject shot = Manager.instance.getProjPref(Manager.ProjectileType.Bullet, 0);
@@ -149,13 +147,11 @@ public class FlowTests : Play
 	[Fact]
 	public void HighScoreKeepsTheBestAndAddsPurchasedLives ()
 	{
-		PlayerPrefs.DeleteAll();
+		Fly(true);
 		PlayerPrefs.SetFloat("Highscore", 30);
 		PlayerPrefs.SetInt("Lives", 7);
 		PlayerPrefs.SetInt("purchased1", 1);
 		PlayerPrefs.SetInt("purchased5", 5);
-		Host.Start("Game_screen");
-		Run("frames 2", "send BackBone Fly", "frames 1");
 		Bb.points = 20;
 		Bb.coins = 9;
 		Bb.lives = 1;
@@ -169,9 +165,9 @@ public class FlowTests : Play
 	[Fact]
 	public void ResetAllWipesRecordsAndPurchases ()
 	{
+		Start("Game_screen");
 		PlayerPrefs.SetFloat("Highscore", 30);
 		PlayerPrefs.SetInt("purchased3", 3);
-		Host.Start("Game_screen");
 		Bb.reset_all = true;
 		Run("frames 1");
 		Assert.Equal("0/0/7", Get("prefs"));
@@ -181,12 +177,11 @@ public class FlowTests : Play
 	[Fact]
 	public void StatsScreenShowsTheSavedRecords ()
 	{
-		PlayerPrefs.DeleteAll();
+		Start("Game_screen");
 		PlayerPrefs.SetFloat("Most_coins", 2500);
 		PlayerPrefs.SetFloat("Highscore", 250);
 		PlayerPrefs.SetInt("Lives", 7);
 		PlayerPrefs.SetInt("purchased3", 3);
-		Host.Start("Game_screen");
 		Run("frames 2", "send BackBone Stats_on", "frames 2");
 		stats_value s = Bb.stats_menu.GetComponent<stats_value>();
 		Assert.Equal(0.25f, s.coin_slider.sliderValue, 4);
